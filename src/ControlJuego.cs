@@ -85,6 +85,10 @@ public class ControlJuego : MonoBehaviour {
         categorias.Add("extra");
         categorias.Add("letras");
 
+        // One button per category, in this order; the index picks its sprite in the button sheet.
+        for (int i = 0; i < categorias.Count; i++)
+            ConstruirBtnCategoria(categorias[i], i);
+
         // Parts listed here also store their tint. Matching is a substring test, for example
         // itemsColor.Contains(categoria).
         itemsColor = "cabelloFrente_cabelloAtras_colitas_cola_piel_orejas_ojos_cejas";

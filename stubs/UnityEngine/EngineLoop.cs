@@ -38,6 +38,12 @@ namespace UnityEngine
         internal static bool EsRaiz(GameObject go) => raices.Contains(go);
         internal static List<GameObject> Raices() => raices.ToList();
 
+        /// <summary>The loaded scenes' root objects, active or not.</summary>
+        public static GameObject[] Roots() => raices.ToArray();
+
+        /// <summary>An object outside the scenes (a prefab asset): never found, woken or updated; Instantiate copies it in.</summary>
+        public static GameObject CreatePrefab(string name) => new GameObject(name, false);
+
         /// <summary>Runs the action with Awake held back until it ends (a scene load, an Instantiate).</summary>
         public static void Diferir(Action accion)
         {

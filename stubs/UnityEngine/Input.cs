@@ -3,6 +3,7 @@
 // OnCollisionEnter2D message, sprites, textures (a capture is a blank image, encoded as a real PNG),
 // fonts, the sprite renderer, audio and the animator.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -181,9 +182,19 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        /// <summary>The last trigger set; there are no animations to play here.</summary>
+        private Dictionary<string, Action> clips = new Dictionary<string, Action>();
+
+        /// <summary>The last trigger set.</summary>
         public string lastTrigger;
 
-        public void SetTrigger(string name) => lastTrigger = name;
+        /// <summary>The host's part (the animator controller): what a trigger's animation does to the scene.</summary>
+        public void AddClip(string trigger, Action clip) => clips[trigger] = clip;
+
+        public void SetTrigger(string name)
+        {
+            lastTrigger = name;
+            if (clips.TryGetValue(name, out Action clip))
+                clip();
+        }
     }
 }

@@ -77,14 +77,14 @@ public class Consola
 
     private static void Click(string nombre)
     {
-        GameObject go = GameObject.Find(nombre);
-        Button boton = go == null ? null : go.GetComponent<Button>();
+        // Where several active objects share the name, the one with a button is clicked.
+        Button boton = EngineLoop.Roots().SelectMany(r => r.GetComponentsInChildren<Button>()).FirstOrDefault(b => b.name == nombre);
         if (boton == null)
         {
-            Console.WriteLine(go == null ? "no active object " + nombre : nombre + " is not a button");
+            Console.WriteLine(GameObject.Find(nombre) == null ? "no active object " + nombre : nombre + " is not a button");
             return;
         }
-        EventSystem.current.SetSelectedGameObject(go);
+        EventSystem.current.SetSelectedGameObject(boton.gameObject);
         EngineLoop.Proteger(() => boton.onClick.Invoke());
         EngineLoop.Frame();
     }
@@ -147,7 +147,8 @@ public class Consola
         Image imagen = go.GetComponent<Image>();
         if (imagen != null)
         {
-            l.Append(" sprite=").Append(imagen.sprite == null ? "none" : imagen.sprite.name);
+            l.Append(" sprite=").Append(imagen.sprite == null ? "none" : imagen.sprite.name != "" ? imagen.sprite.name
+                : "image " + imagen.sprite.texture.width + "x" + imagen.sprite.texture.height);
             if (imagen.color != Color.white)
                 l.Append(" color=").Append(imagen.color);
             if (imagen.fillAmount != 1)

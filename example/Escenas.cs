@@ -157,7 +157,7 @@ public static class Escenas
         Boton("btnPantallaCompleta", cj.botones, cj, "OcultarMostrar", "pantallaCompleta");
         Texto("Text", Boton("btnOcultar", cj.botones, cj, "OcultarMostrar", "Bio"), "SHOW");
         Componente<Toggle>("tgDelete", cj.botones);
-        cj.panelLetras = Nuevo("panelLetras", cj.panelPrincipal, false);
+        cj.panelLetras = Nuevo("ScrollRectOpcionesletras", cj.panelPrincipal, false);
         cj.panelLetras.tag = "pnlElemento";
         Componente<InputField>("InputDragText", cj.panelLetras);
         Componente<Dropdown>("Dropfont", cj.panelLetras);
@@ -234,11 +234,8 @@ public static class Escenas
         Boton("btnIzquierda", store.btnsItems, cj, "MoverIzquierdaDerecha", "izquierda");
         Boton("btnDerecha", store.btnsItems, cj, "MoverIzquierdaDerecha", "derecha");
 
-        // Dialogs, each with its own texts and close button.
-        cj.PanelInfo = Nuevo("PanelInfo", canvas, false);
-        Texto("texto1", cj.PanelInfo);
-        Texto("texto2", cj.PanelInfo);
-        Boton("btnCerrarInfo", cj.PanelInfo, cj.PanelInfo, "SetActive", false);
+        // Dialogs, each with its own texts and close button; the info panel last, so an open one
+        // never takes another dialog's texts.
         cj.panelConfirmar = Nuevo("panelConfirmar", canvas, false);
         Texto("texto1", cj.panelConfirmar);
         Texto("texto2", cj.panelConfirmar);
@@ -256,6 +253,10 @@ public static class Escenas
         cofre.adButton = Boton("btnAdCofre", cj.panelCofre, ads, "ShowRewardedAd", true);
         cofre.textoAdd = Texto("textoAdd", cj.panelCofre);
         Boton("btnCerrarCofre", cj.panelCofre, cj, "cerrar");
+        cj.PanelInfo = Nuevo("PanelInfo", canvas, false);
+        Texto("texto1", cj.PanelInfo);
+        Texto("texto2", cj.PanelInfo);
+        Boton("btnCerrarInfo", cj.PanelInfo, cj.PanelInfo, "SetActive", false);
         cj.tutorial = Nuevo("tutorial", canvas, false);
         ads.panelCofre = cj.panelCofre;
         ads.panelConfirmacion = cj.panelConfirmacion;

@@ -522,6 +522,7 @@ public class ControlJuego : MonoBehaviour {
         {
             ItemIndividual itm = itemsCompra.Find(obj2 => obj2.Nombre == paq.ListaItemsIndividuales[i]);
             itemNoComprados.Add(itm);
+            itemsCompra.Remove(itm);
 
             BotonPanelPartes.Instance.MostrarPanel(itm.Categoria);
             string panelDestruir = itm.Categoria + "Compra_" + itm.Indice;
@@ -587,6 +588,9 @@ public class ControlJuego : MonoBehaviour {
                 for (int i = 0; i < paq.ListaItemsIndividuales.Length; i++)
                 {
                     ItemIndividual itm = itemNoComprados.Find(obj2 => obj2.Nombre == paq.ListaItemsIndividuales[i]);
+                    // An item already owned (a chest prize, a single purchase, another pack) stays as it is.
+                    if (itm == null)
+                        continue;
                     itemsCompra.Add(itm);
                     itemNoComprados.Remove(itm);
                     Debug.Log("you bought the item" + itm.Nombre);

@@ -293,6 +293,11 @@ namespace UnityEngine
             contactos.Clear();
             alSiguienteCuadro.Clear();
             SceneManager.Olvidar();
+            Android.Permission.Olvidar();
+            Advertisements.Advertisement.Olvidar();
+            Purchasing.StoreStandIn.PaidPurchases.Clear();
+            Purchasing.StoreStandIn.Receipts.Clear();
+            EventSystems.EventSystem.current = null;
             toques = new Touch[0];
         }
 

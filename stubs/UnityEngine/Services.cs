@@ -88,6 +88,8 @@ namespace UnityEngine.Android
             Console.WriteLine("Permission asked: " + permission);
             concedidos.Add(permission);
         }
+
+        internal static void Olvidar() => concedidos.Clear();
     }
 }
 
@@ -108,6 +110,12 @@ namespace UnityEngine.Advertisements
         public static ShowResult resultForTests = ShowResult.Finished;
 
         public static void Initialize(string gameId) => iniciado = true;
+
+        internal static void Olvidar()
+        {
+            iniciado = false;
+            resultForTests = ShowResult.Finished;
+        }
 
         public static bool IsReady(string placementId) => iniciado;
 

@@ -256,7 +256,8 @@ public static class Escenas
         cj.PanelInfo = Nuevo("PanelInfo", canvas, false);
         Texto("texto1", cj.PanelInfo);
         Texto("texto2", cj.PanelInfo);
-        Boton("btnCerrarInfo", cj.PanelInfo, cj.PanelInfo, "SetActive", false);
+        // The info panel is not among cerrar's dialogs: its button hides it, then restores the screen.
+        Boton("btnCerrarInfo", cj.PanelInfo, cj.PanelInfo, "SetActive", false).GetComponent<Button>().onClick.AddPersistentListener(cj, "cerrarPanel");
         cj.tutorial = Nuevo("tutorial", canvas, false);
         ads.panelCofre = cj.panelCofre;
         ads.panelConfirmacion = cj.panelConfirmacion;

@@ -82,7 +82,9 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text = "";
+        private string texto = "";
+
+        public string text { get => texto; set => texto = value ?? ""; }
         public Font font;
         public int fontSize = 14;
     }
@@ -108,7 +110,9 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public string text = "";
+        private string texto = "";
+
+        public string text { get => texto; set => texto = value ?? ""; }
     }
 
     public class Dropdown : Selectable

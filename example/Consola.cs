@@ -1,5 +1,5 @@
 // The player's commands, one frame after each:
-//   click NAME          select the active object NAME and run its button's onClick
+//   click NAME          select the active object NAME (or PARENT/CHILD) and run its button's onClick
 //   set NAME VALUE      the text of an InputField, the value of a Dropdown, a Toggle's isOn
 //   touch PHASE X Y     one touch (began, moved, ended) at screen point X Y
 //   drag X1 Y1 X2 Y2    a touch from one point to another in small steps
@@ -77,8 +77,12 @@ public class Consola
 
     private static void Click(string nombre)
     {
-        // Where several active objects share the name, the one with a button is clicked.
-        Button boton = EngineLoop.Roots().SelectMany(r => r.GetComponentsInChildren<Button>()).FirstOrDefault(b => b.name == nombre);
+        // Where several active objects share the name, the one with a button is clicked; "a/b" is
+        // the child b of the active object a.
+        string[] ruta = nombre.Split('/', 2);
+        Button boton = ruta.Length == 2
+            ? GameObject.Find(ruta[0])?.transform.Find(ruta[1])?.GetComponent<Button>()
+            : EngineLoop.Roots().SelectMany(r => r.GetComponentsInChildren<Button>()).FirstOrDefault(b => b.name == nombre);
         if (boton == null)
         {
             Console.WriteLine(GameObject.Find(nombre) == null ? "no active object " + nombre : nombre + " is not a button");

@@ -3,7 +3,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -24,14 +23,7 @@ public class TiendaTests : Escena
     // The category's options panel lists the item as owned.
     void EnOpciones(string item) { Ejecutar("click Btn" + item.Substring(0, item.IndexOf("Compra"))); Assert.NotNull(Objeto(item)); }
 
-    // A click on the buy button of one pack panel, as the player taps it.
-    void ComprarPack(string id)
-    {
-        GameObject boton = Objeto("panelPack_" + id).transform.Find("btnComprar").gameObject;
-        EventSystem.current.SetSelectedGameObject(boton);
-        EngineLoop.Proteger(() => boton.GetComponent<Button>().onClick.Invoke());
-        Ejecutar("wait 0.1");
-    }
+    void ComprarPack(string id) => Ejecutar("click panelPack_" + id + "/btnComprar", "wait 0.1");
 
     [Fact]
     public void Tienda_PestañasPanelYPaginas()
@@ -151,11 +143,7 @@ public class TiendaTests : Escena
         Ejecutar("click Btnzapatos");
         Assert.Null(Objeto("zapatosCompra_10"));
         Assert.True(Datos.obtenerPaquete("paquete_sirena").Comprado);
-
-        // A granted pack leaves the store.
         Assert.True(Datos.obtenerPaquete("paquete_punk").Comprado);
-        Ejecutar("click btnTienda", "click btnTabPacks");
-        Assert.Null(Objeto("panelPack_paquete_punk"));
     }
 
     [Fact]

@@ -21,59 +21,6 @@ public struct HSBColor
         this.a = a;
     }
 
-    public HSBColor(float h, float s, float b)
-    {
-        this.h = h;
-        this.s = s;
-        this.b = b;
-        this.a = 1f;
-    }
-
-    public HSBColor(Color col)
-    {
-        this = FromColor(col);
-    }
-
-    //Convierte un color RGB a HSB
-    public static HSBColor FromColor(Color color)
-    {
-        float max = Math.Max(color.r, Math.Max(color.g, color.b));
-        float min = Math.Min(color.r, Math.Min(color.g, color.b));
-        float dif = max - min;
-
-        // Sin diferencia entre canales es un gris: tono y saturacion 0
-        HSBColor ret = new HSBColor(0f, 0f, max, color.a);
-
-        if (max > 0)
-        {
-            ret.s = dif / max;
-        }
-
-        if (dif > 0)
-        {
-            if (max == color.r)
-            {
-                ret.h = (color.g - color.b) / dif;
-            }
-            else if (max == color.g)
-            {
-                ret.h = 2f + (color.b - color.r) / dif;
-            }
-            else
-            {
-                ret.h = 4f + (color.r - color.g) / dif;
-            }
-
-            ret.h /= 6f;
-            if (ret.h < 0)
-            {
-                ret.h += 1f;
-            }
-        }
-
-        return ret;
-    }
-
     /// <summary>
     /// Standard HSV to RGB: the hue picks one of six sectors of the colour wheel. A hue of 1 is
     /// the same red as 0.

@@ -59,7 +59,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Application.Registrar(message?.ToString(), "", LogType.Log);
-        public static void LogWarning(object message) => Application.Registrar(message?.ToString(), "", LogType.Warning);
         public static void LogError(object message) => Application.Registrar(message?.ToString(), Environment.StackTrace, LogType.Error);
         public static void LogException(Exception e) => Application.Registrar(e.GetType().Name + ": " + e.Message, e.StackTrace, LogType.Exception);
     }
@@ -88,16 +87,11 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Datos.ContainsKey(key);
         public static void DeleteKey(string key) => Datos.Remove(key);
-        public static void DeleteAll() => Datos.Clear();
         public static void SetInt(string key, int value) => Datos[key] = JsonSerializer.SerializeToElement(value);
-        public static void SetFloat(string key, float value) => Datos[key] = JsonSerializer.SerializeToElement(value);
         public static void SetString(string key, string value) => Datos[key] = JsonSerializer.SerializeToElement(value);
 
         public static int GetInt(string key, int defaultValue = 0) =>
             Datos.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out int i) ? i : defaultValue;
-
-        public static float GetFloat(string key, float defaultValue = 0) =>
-            Datos.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
 
         public static string GetString(string key, string defaultValue = "") =>
             Datos.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;

@@ -315,6 +315,5 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; internal set; }
-        public static float deltaTime => EngineLoop.FrameTime;
     }
 }

@@ -49,8 +49,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string t) => tag == t;
-
         public void SetActive(bool value)
         {
             if (activo == value)
@@ -117,8 +115,6 @@ namespace UnityEngine
         public static GameObject Find(string name) => Activos().FirstOrDefault(go => go.name == name);
 
         public static GameObject FindGameObjectWithTag(string tag) => Activos().FirstOrDefault(go => go.tag == tag);
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 
         public static GameObject[] FindGameObjectsWithTag(string tag) => Activos().Where(go => go.tag == tag).ToArray();
 

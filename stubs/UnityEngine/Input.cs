@@ -47,10 +47,6 @@ namespace UnityEngine
         public override Bounds bounds => new Bounds(transform.position + (Vector3)offset, size);
     }
 
-    public class Rigidbody2D : Component
-    {
-    }
-
     public class Collision2D
     {
         public Collision2D(Collider2D other) { collider = other; }

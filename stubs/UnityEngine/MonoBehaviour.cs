@@ -21,8 +21,6 @@ namespace UnityEngine
             r.Avanzar();
             return new Coroutine();
         }
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public sealed class Coroutine

@@ -177,7 +177,6 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition) { this.definition = definition; }
 
         public ProductDefinition definition { get; }
-        public bool availableToPurchase => true;
         public bool hasReceipt => receipt != null;
         public string receipt { get; internal set; }
         public string transactionID { get; internal set; }

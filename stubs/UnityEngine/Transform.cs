@@ -17,7 +17,6 @@ namespace UnityEngine
         public Transform parent { get => padre; set => SetParent(value); }
         public Transform root => padre == null ? this : padre.root;
         public int childCount => hijos.Count;
-        public Transform GetChild(int index) => hijos[index];
 
         public Vector3 position
         {

@@ -41,7 +41,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> oyentes = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => oyentes.Add(call);
-        public void RemoveListener(UnityAction call) => oyentes.Remove(call);
         public void RemoveAllListeners() => oyentes.Clear();
 
         public void Invoke()
@@ -91,7 +90,6 @@ namespace UnityEngine.UI
 
     public class Selectable : Behaviour
     {
-        public bool interactable = true;
     }
 
     public class Button : Selectable

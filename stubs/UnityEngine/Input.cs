@@ -52,7 +52,6 @@ namespace UnityEngine
         public Collision2D(Collider2D other) { collider = other; }
 
         public Collider2D collider { get; }
-        public GameObject gameObject => collider.gameObject;
     }
 
     public static class Physics2D
@@ -148,14 +147,11 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture?.name ?? "" };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, name = texture?.name ?? "" };
 
         /// <summary>A blank sprite with this name (the host's placeholder art).</summary>
-        public static Sprite Blank(string name) => new Sprite { texture = new Texture2D(1, 1), rect = new Rect(0, 0, 1, 1), name = name };
+        public static Sprite Blank(string name) => new Sprite { texture = new Texture2D(1, 1), name = name };
     }
 
     public class Font : Object

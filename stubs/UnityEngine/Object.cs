@@ -43,10 +43,8 @@ namespace UnityEngine
                 go.transform.root.gameObject.conservar = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Copiar(original, null, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Copiar(original, parent, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Copiar(original, null, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Copiar(original, parent, position, rotation);
 
         private static Object Copiar(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {

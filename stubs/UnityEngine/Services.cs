@@ -11,7 +11,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 }
@@ -54,7 +53,6 @@ namespace UnityEngine.SceneManagement
                     cargas.Remove(carga);
                     pendiente = carga.escena;
                     carga.op.progress = 1;
-                    carga.op.isDone = true;
                 }
             }
             if (pendiente == null)

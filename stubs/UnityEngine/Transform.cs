@@ -30,8 +30,6 @@ namespace UnityEngine
             set => localRotation = padre == null ? value : Quaternion.Inverse(padre.rotation) * value;
         }
 
-        public Vector3 eulerAngles => rotation.eulerAngles;
-
         public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
 
         public void SetParent(Transform p) => SetParent(p, true);

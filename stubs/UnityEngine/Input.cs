@@ -37,14 +37,14 @@ namespace UnityEngine
     {
         public Vector2 offset;
 
-        public virtual Bounds bounds => new Bounds(transform.position + (Vector3)offset, Vector3.zero);
+        public virtual Bounds bounds => new Bounds(transform.position + offset, Vector3.zero);
     }
 
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
 
-        public override Bounds bounds => new Bounds(transform.position + (Vector3)offset, size);
+        public override Bounds bounds => new Bounds(transform.position + offset, size);
     }
 
     public class Collision2D

@@ -521,8 +521,10 @@ public class ControlJuego : MonoBehaviour {
         for (int i = 0; i < paq.ListaItemsIndividuales.Length; i++)
         {
             ItemIndividual itm = itemsCompra.Find(obj2 => obj2.Nombre == paq.ListaItemsIndividuales[i]);
+            // An item no longer owned (given back with an earlier pack that shares it) is skipped.
+            if (itm == null)
+                continue;
             itemNoComprados.Add(itm);
-            itemsCompra.Remove(itm);
 
             BotonPanelPartes.Instance.MostrarPanel(itm.Categoria);
             string panelDestruir = itm.Categoria + "Compra_" + itm.Indice;
@@ -534,6 +536,7 @@ public class ControlJuego : MonoBehaviour {
                 Destroy(GameObject.Find("panel" + panelDestruir));
                 GameObject.Find("ScrollRectOpciones" + itm.Categoria).SetActive(false);
             }
+            itemsCompra.Remove(itm);
         }
     }
 
@@ -581,8 +584,9 @@ public class ControlJuego : MonoBehaviour {
             {
                 Debug.Log("you buy the pack!");
                 manager.actualizarPaqueteComprado(id, true);
-                // The panel name was set in ponerElementoTienda as "panelPack_"+id.
-                Destroy(GameObject.Find("panelPack_" + id));
+                // The panel name was set in ponerElementoTienda as "panelPack_"+id. It is looked up under
+                // PanelPacks, as the store may be closed (a pack granted at start by recoverItems).
+                Destroy(StoreControl.Instance.pack.transform.Find("PanelPacks/panelPack_" + id).gameObject);
                 Debug.Log("yo" + paq.IdCompraGooglePlay);
 
                 for (int i = 0; i < paq.ListaItemsIndividuales.Length; i++)

@@ -126,20 +126,26 @@ public class TiendaTests : Escena
     [Fact]
     public void Restaurar_ConReciboEntrega_SinReciboDevuelve()
     {
-        StoreStandIn.Receipts.Add("paquete_sirena");
+        // Cartas and fairykey share calcetinesCompra_0; zombie comes after them in PAQUETES.
+        string[] devueltos = { "paquete_bendas", "paquete_cartas", "paquete_fairykey", "paquete_zombie" };
+        StoreStandIn.Receipts.UnionWith(new[] { "paquete_sirena", "paquete_cartas", "paquete_fairykey", "paquete_zombie" });
         AlJuego();
         Assert.True(Datos.obtenerPaquete("paquete_sirena").Comprado);
         Assert.All(Pack("paquete_sirena"), i => Assert.True(Tiene(i)));
+        Assert.Null(Objeto("panelPack_paquete_sirena"));
         EnOpciones("pielCompra_0");
 
         // Marked bought without a receipt: taken back when the game starts again.
         Datos.actualizarPaqueteComprado("paquete_bendas", true);
+        StoreStandIn.Receipts.ExceptWith(devueltos);
         StoreStandIn.Receipts.Add("paquete_punk");
         SceneManager.LoadScene("Start");
         Ejecutar("wait 0.1");
         AlJuego();
-        Assert.False(Datos.obtenerPaquete("paquete_bendas").Comprado);
-        Assert.All(Pack("paquete_bendas"), i => Assert.False(Tiene(i)));
+        Assert.All(devueltos, p => Assert.False(Datos.obtenerPaquete(p).Comprado));
+        Assert.All(devueltos.SelectMany(Pack), i => Assert.False(Tiene(i)));
+        Assert.DoesNotContain(EngineLoop.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>()),
+            t => t.name.StartsWith("ScrollRectOpciones"));
         Ejecutar("click Btnzapatos");
         Assert.Null(Objeto("zapatosCompra_10"));
         Assert.True(Datos.obtenerPaquete("paquete_sirena").Comprado);

@@ -48,6 +48,7 @@ public abstract class Escena : IDisposable
 
     protected static GameObject Objeto(string nombre) => Consola.Buscar(nombre);
     protected static bool Activo(string nombre) => Objeto(nombre).activeInHierarchy;
+    protected static IEnumerable<Transform> Activos => EngineLoop.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>());
     protected static string Texto(string nombre) => Objeto(nombre).GetComponentInChildren<Text>(true).text;
     protected static string SpriteDe(string nombre) => Objeto(nombre).GetComponent<Image>().sprite?.name;
     protected static int Monedas => PlayerPrefs.GetInt("Monedas");

@@ -22,7 +22,7 @@ public class InicioTests : Escena
         Assert.NotNull(Objeto("CanvasInicio"));
         Assert.Single(EngineLoop.Roots(), r => r.name == "introController");
         Assert.True(Intro.ad.isPlaying);
-        Assert.DoesNotContain(EngineLoop.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>()), t => t.name == "LogoPanel");
+        Assert.DoesNotContain(Activos, t => t.name == "LogoPanel");
         Assert.Single(Regex.Matches(Salida, "Permission asked: android.permission.WRITE_EXTERNAL_STORAGE"));
     }
 

@@ -144,8 +144,7 @@ public class TiendaTests : Escena
         AlJuego();
         Assert.All(devueltos, p => Assert.False(Datos.obtenerPaquete(p).Comprado));
         Assert.All(devueltos.SelectMany(Pack), i => Assert.False(Tiene(i)));
-        Assert.DoesNotContain(EngineLoop.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>()),
-            t => t.name.StartsWith("ScrollRectOpciones"));
+        Assert.DoesNotContain(Activos, t => t.name.StartsWith("ScrollRectOpciones"));
         Ejecutar("click Btnzapatos");
         Assert.Null(Objeto("zapatosCompra_10"));
         Assert.True(Datos.obtenerPaquete("paquete_sirena").Comprado);

@@ -24,7 +24,7 @@ public class BorrarScript : MonoBehaviour
         Destroy(col.collider.gameObject);
 
         GameObject.Find("borrar").transform.localPosition= new Vector3(457f,-245f,-1f);
-        this.transform.localRotation = new Quaternion(0f,0f,0f,0f);
+        this.transform.localRotation = Quaternion.identity;
         gameObject.SetActive(false);
     }
 }

@@ -521,8 +521,9 @@ public class ControlJuego : MonoBehaviour {
         for (int i = 0; i < paq.ListaItemsIndividuales.Length; i++)
         {
             ItemIndividual itm = itemsCompra.Find(obj2 => obj2.Nombre == paq.ListaItemsIndividuales[i]);
-            // An item no longer owned (given back with an earlier pack that shares it) is skipped.
-            if (itm == null)
+            // An item no longer owned (given back with an earlier pack that shares it), or still held
+            // by another bought pack, is skipped.
+            if (itm == null || manager.obtenerPaquetes().Exists(otro => otro.Comprado && Array.IndexOf(otro.ListaItemsIndividuales, itm.Nombre) >= 0))
                 continue;
             itemNoComprados.Add(itm);
 
@@ -840,6 +841,8 @@ public class ControlJuego : MonoBehaviour {
     /// </summary>
     private void construirPersonaje()
     {
+        // The list starts empty on each save, so a saved or loaded character keeps no old parts.
+        this.personaje.Elementos = new List<Elemento>();
         foreach (string categoria in categorias)
         {
             if (itemsColor.Contains(categoria))
@@ -855,8 +858,9 @@ public class ControlJuego : MonoBehaviour {
             {
                 string nombre = (GameObject.Find(categoria).GetComponent<Image>().sprite).name;
                 // 240° is the last step rotarObjetoActivo can reach, so only a fully turned held
-                // object is saved as rotated.
-                bool rotado = ((GameObject.Find(categoria).GetComponent<RectTransform>()).rotation.eulerAngles.z) == 240 ? true : false;
+                // object is saved as rotated. The angle is rounded, as a float read back from a
+                // rotation is seldom exactly 240.
+                bool rotado = Math.Round((GameObject.Find(categoria).GetComponent<RectTransform>()).rotation.eulerAngles.z) == 240 ? true : false;
                 Debug.Log(categoria + "esta rotado+ " + rotado);
                 this.personaje.Elementos.Add(new Elemento(nombre, categoria, rotado));
             }
@@ -896,10 +900,14 @@ public class ControlJuego : MonoBehaviour {
         {
             string categoria = elemento.Categoria;
 
-            // Flips are applied before the sprite is placed. This needs an unrotated part, or the
-            // "sostener" steps stack up on the current angle.
+            // Flips are applied before the sprite is placed, on a part first made unrotated, so no
+            // earlier flip stays and the "sostener" steps do not stack up on the current angle.
+            (GameObject.Find(categoria).GetComponent<RectTransform>()).rotation = Quaternion.identity;
             if (elemento.Rotado)
                 rotarObjetoActivo(elemento.Categoria);
+            // A rotated held object was saved at 240°, the second 120° step.
+            if (elemento.Rotado && categoria.Equals("sostener"))
+                rotarObjetoActivo(categoria);
 
             if (itemsColor.Contains(elemento.Categoria))
             {
@@ -1146,6 +1154,9 @@ public class ControlJuego : MonoBehaviour {
     {
         sonidoClick();
         this.Personaje.Name = (GameObject.Find("infoBio").transform.Find("InputName")).GetComponent<InputField>().text;
+        // An empty name is kept as null, so the next save asks for a name.
+        if (this.Personaje.Name == string.Empty)
+            this.Personaje.Name = null;
         this.Personaje.Edad = (GameObject.Find("infoBio").transform.Find("InputAge")).GetComponent<InputField>().text;
         this.Personaje.Gustos = (GameObject.Find("infoBio").transform.Find("InputLikes")).GetComponent<InputField>().text;
         this.Personaje.Disgustos = (GameObject.Find("infoBio").transform.Find("InputDislikes")).GetComponent<InputField>().text;
@@ -1437,10 +1448,10 @@ public class ControlJuego : MonoBehaviour {
                 else
                     aux = true;
 
-                System.Random rnd2 = new System.Random();
                 // numRandom is 0 to 4, so the randomiser only picks among the first five sprites
-                // of each category.
-                int numRandom = rnd2.Next(0, 5);
+                // of each category. It comes from rnd: a new time-seeded Random per category would
+                // repeat the same seed, and so the same index, in every category.
+                int numRandom = rnd.Next(0, 5);
                 string itemAponer = aux ? categoria + "_" + numRandom : "mascara";
                 ponerItem(categoria, itemAponer);
 

@@ -450,8 +450,8 @@ public class ManejadorDatos{
 
             array.Add(new Paquete("paquete_bendas", false, 2.5, gr0, 0, "Bandages"));
             // "calcetinesCompra_0" is in both this bundle and "paquete_fairykey".
-            // actualizarPaqueteComprado copies the bundle's state onto every item, so changing
-            // either bundle changes that shared item too.
+            // actualizarPaqueteComprado copies the bundle's state onto every item, except that a
+            // shared item stays owned while the other bundle is still bought.
             array.Add(new Paquete("paquete_cartas", false, 2.5, gr1, 1, "Cards"));
             array.Add(new Paquete("paquete_cyberpunk", false, 2.5, gr2, 2, "Cyberpunk"));
             array.Add(new Paquete("paquete_escolar", false, 2.5, gr3, 3, "Scholar"));
@@ -463,8 +463,8 @@ public class ManejadorDatos{
             array.Add(new Paquete("paquete_japones", false, 2.5, gr9, 9, "japanese"));
             array.Add(new Paquete("paquete_pastel", false, 2.5, gr10, 10, "Pastel"));
             array.Add(new Paquete("paquete_punk", false, 2.5, gr11, 11, "Punk"));
-            // "vestidoCompra_3" is in both this bundle and "paquete_mistery". Setting either
-            // bundle's state overwrites the shared item's Disponible value.
+            // "vestidoCompra_3" is in both this bundle and "paquete_mistery". Taking either bundle
+            // back leaves the shared item owned while the other is still bought.
             array.Add(new Paquete("paquete_rojo", false, 2.5, gr12, 12, "Red"));
             array.Add(new Paquete("paquete_sailor", false, 2.5, gr13, 13, "Sailor"));
             array.Add(new Paquete("paquete_sirena", false, 2.5, gr14, 14, "Mermaid"));
@@ -542,6 +542,9 @@ public class ManejadorDatos{
 
         for (int i = 0; i < item.ListaItemsIndividuales.Length; i++)
         {
+            // An item that another bought bundle also holds stays owned when this one is taken back.
+            if (!comprar && list.Exists(otro => otro.Comprado && System.Array.IndexOf(otro.ListaItemsIndividuales, item.ListaItemsIndividuales[i]) >= 0))
+                continue;
 
             // Each call here reads and rewrites the whole item catalogue, so a bundle of 15 items
             // costs 15 full round trips. Every listed name must already be in the catalogue, or

@@ -140,6 +140,8 @@ public class PersonajeTests : Escena
     {
         Ejecutar("click Btnvestido", "click vestido_2", "click btnColor", "click BtncabelloFrente", "drag -150 300 0 300", "click btnCerrarColor", "wait 1");
         Ejecutar("click Btnletras", "set InputDragText Hola", "set DropSize 1", "click btnAgregarTexto");
+        // A bio saved with an empty name leaves the character unnamed.
+        Ejecutar("click btnMenu", "click btnBio", "click btnGuardarBio", "wait 1");
         Ejecutar("click btnMenu", "click btnGuardar");
         Assert.Equal("给你的角色起个名称", Texto("texto2"));
         Ejecutar("click btnConfirmar");
@@ -158,6 +160,7 @@ public class PersonajeTests : Escena
         Assert.Contains(ManejadorDatos.Instance.Cargar("Bea").Elementos, e => e.Nombre == "vestido_2");
         Ejecutar("click btnConfirmar");
         Assert.Contains(ManejadorDatos.Instance.Cargar("Bea").Elementos, e => e.Nombre == "vestido_5");
+        Assert.Single(ManejadorDatos.Instance.Cargar("Bea").Elementos, e => e.Categoria == "vestido");
     }
 
     [Fact]

@@ -517,13 +517,14 @@ public class ControlJuego : MonoBehaviour {
         // This reverses a pack purchase: the flag is cleared and each listed item goes back to the
         // sale list.
         Paquete paq = paquetes.Find(obj1 => obj1.IdCompraGooglePlay.Equals(id));
+        List<ItemIndividual> guardados = manager.obtenerItemsCompra();
 
         for (int i = 0; i < paq.ListaItemsIndividuales.Length; i++)
         {
             ItemIndividual itm = itemsCompra.Find(obj2 => obj2.Nombre == paq.ListaItemsIndividuales[i]);
-            // An item no longer owned (given back with an earlier pack that shares it), or still held
-            // by another bought pack, is skipped.
-            if (itm == null || manager.obtenerPaquetes().Exists(otro => otro.Comprado && Array.IndexOf(otro.ListaItemsIndividuales, itm.Nombre) >= 0))
+            // An item no longer owned (given back with an earlier pack that shares it), or still
+            // stored as owned (another bought pack holds it), is skipped.
+            if (itm == null || guardados.Find(obj3 => obj3.Nombre == itm.Nombre).Disponible)
                 continue;
             itemNoComprados.Add(itm);
 

@@ -1,4 +1,4 @@
-// The start scene's jobs (issue 3), driven through the example's commands.
+// The start scene's jobs, driven through the example's commands.
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;

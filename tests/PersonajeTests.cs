@@ -1,4 +1,4 @@
-// The character screen's jobs (issue 4), driven through the example's commands.
+// The character screen's jobs, driven through the example's commands.
 using System.IO;
 using System.Linq;
 using UnityEngine;

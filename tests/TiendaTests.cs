@@ -1,4 +1,4 @@
-// The store (issue 5): tabs and item pages, buying items with coins, packs through IAP, restoring
+// The store: tabs and item pages, buying items with coins, packs through IAP, restoring
 // packs from the store's receipts, the chest, rewarded ads and coin purchases.
 using System;
 using System.Linq;

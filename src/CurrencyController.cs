@@ -28,9 +28,9 @@ public class CurrencyController
     //Suma monedas al saldo
     public void AddCurrency(int cantidad)
     {
-        // obtenerMondeas goes first so the key exists before actualizarMondeas writes it.
-        int monedas = ManejadorDatos.Instance.obtenerMondeas();
-        ManejadorDatos.Instance.actualizarMondeas(monedas + cantidad);
+        // obtenerMonedas goes first so the key exists before actualizarMonedas writes it.
+        int monedas = ManejadorDatos.Instance.obtenerMonedas();
+        ManejadorDatos.Instance.actualizarMonedas(monedas + cantidad);
     }
 
     /// <summary>
@@ -39,11 +39,11 @@ public class CurrencyController
     /// </summary>
     public bool RemoveCurrency(int cantidad)
     {
-        int monedas = ManejadorDatos.Instance.obtenerMondeas();
+        int monedas = ManejadorDatos.Instance.obtenerMonedas();
 
         if (monedas >= cantidad)
         {
-            ManejadorDatos.Instance.actualizarMondeas(monedas - cantidad);
+            ManejadorDatos.Instance.actualizarMonedas(monedas - cantidad);
             return true;
         }
         return false;

@@ -44,9 +44,9 @@ public class ManejadorDatos{
 
     /// <summary>
     /// The amount is stored only when "Monedas" already exists. When it doesn't, the balance is set
-    /// to 0 and cantidad is dropped. Call obtenerMondeas first so the key exists.
+    /// to 0 and cantidad is dropped. Call obtenerMonedas first so the key exists.
     /// </summary>
-    public void actualizarMondeas(int cantidad)
+    public void actualizarMonedas(int cantidad)
     {
         if (PlayerPrefs.HasKey("Monedas"))
         {           
@@ -59,7 +59,7 @@ public class ManejadorDatos{
         }
     }
 
-    public int obtenerMondeas()
+    public int obtenerMonedas()
     {
         if (PlayerPrefs.HasKey("Monedas"))
         {

@@ -33,13 +33,13 @@ public class ReglasTests : IDisposable
     [Fact]
     public void Monedas_PrimeraLecturaDa100YSeGuarda_ActualizarSoloConClave()
     {
-        md.actualizarMondeas(50); // no key yet: balance set to 0, amount dropped
+        md.actualizarMonedas(50); // no key yet: balance set to 0, amount dropped
         Assert.Equal(0, PlayerPrefs.GetInt("Monedas"));
         PlayerPrefs.DeleteKey("Monedas");
-        Assert.Equal(100, md.obtenerMondeas());
+        Assert.Equal(100, md.obtenerMonedas());
         Assert.Equal(100, PlayerPrefs.GetInt("Monedas"));
-        md.actualizarMondeas(250);
-        Assert.Equal(250, md.obtenerMondeas());
+        md.actualizarMonedas(250);
+        Assert.Equal(250, md.obtenerMonedas());
     }
 
     [Fact]
@@ -157,13 +157,13 @@ public class ReglasTests : IDisposable
     {
         var cc = CurrencyController.Instance;
         cc.AddCurrency(20);
-        Assert.Equal(120, md.obtenerMondeas());
+        Assert.Equal(120, md.obtenerMonedas());
         Assert.False(cc.RemoveCurrency(121));
-        Assert.Equal(120, md.obtenerMondeas());
+        Assert.Equal(120, md.obtenerMonedas());
         Assert.True(cc.RemoveCurrency(120));
-        Assert.Equal(0, md.obtenerMondeas());
+        Assert.Equal(0, md.obtenerMonedas());
         Assert.True(cc.RemoveCurrency(-30));
-        Assert.Equal(30, md.obtenerMondeas());
+        Assert.Equal(30, md.obtenerMonedas());
     }
 
     [Fact]

@@ -1395,13 +1395,13 @@ public class ControlJuego : MonoBehaviour {
         // Each rnd.Next(1, 100) <= 50 check is true for 50 of its 99 values.
         string setAusar = rnd.Next(1, 100) <= 50 ? "dress" : "pants";
         bool gorroRand = rnd.Next(1, 100) <= 50 ? true : false;
-        bool guantesRand = rnd.Next(1, 100) <= 50 ? true : false;
+        bool sostenerRand = rnd.Next(1, 100) <= 50 ? true : false;
         bool lentesRand = rnd.Next(1, 100) <= 50 ? true : false;
         bool cuernosRand = rnd.Next(1, 100) <= 50 ? true : false;
         bool alasRand = rnd.Next(1, 100) <= 50 ? true : false;
-        bool suterRand = rnd.Next(1, 100) <= 50 ? true : false;
-        bool backHairRand = rnd.Next(1, 100) <= 50 ? true : false;
-        bool tailRand = rnd.Next(1, 100) <= 50 ? true : false;
+        bool sueterRand = rnd.Next(1, 100) <= 50 ? true : false;
+        bool colitasRand = rnd.Next(1, 100) <= 50 ? true : false;
+        bool cabelloAtrasRand = rnd.Next(1, 100) <= 50 ? true : false;
         Color colorRand = new Color32((byte)rnd.Next(0, 255), (byte)rnd.Next(0, 255), (byte)rnd.Next(0, 255), 255);
 
         foreach (string categoria in categorias)
@@ -1428,9 +1428,9 @@ public class ControlJuego : MonoBehaviour {
                     if (categoria.Equals("gorro"))
                         aux = gorroRand ? true : false;
                     else if (categoria.Equals("sostener"))
-                        aux = guantesRand ? true : false;
+                        aux = sostenerRand ? true : false;
                     else if (categoria.Equals("sueter"))
-                        aux = suterRand ? true : false;
+                        aux = sueterRand ? true : false;
                     else if (categoria.Equals("alas"))
                         aux = alasRand ? true : false;
                     else if (categoria.Equals("cuernos"))
@@ -1442,9 +1442,9 @@ public class ControlJuego : MonoBehaviour {
                 else if (categoria.Equals("cabelloAtras") || categoria.Equals("colitas"))
                 {
                     if (categoria.Equals("cabelloAtras"))
-                        aux = tailRand ? true : false;
+                        aux = cabelloAtrasRand ? true : false;
                     else if (categoria.Equals("colitas"))
-                        aux = backHairRand ? true : false;
+                        aux = colitasRand ? true : false;
                 }
                 else
                     aux = true;

@@ -135,7 +135,7 @@ public class ControlJuego : MonoBehaviour {
         else if (!existe && !categoria.Equals("letras"))
         {
             Transform transform = (GameObject.Find("PanelOpciones")).GetComponent<Transform>();
-            GameObject panel = Instantiate(PrefabPanel, transform) as GameObject;
+            GameObject panel = Instantiate(PrefabPanel, transform);
             panel.name = "ScrollRectOpciones" + categoria;
 
             GameObject objetoPanel = GameObject.Find("PANEL");
@@ -202,13 +202,12 @@ public class ControlJuego : MonoBehaviour {
 
             else if (tipo.Equals("item"))
             {
-                List<ItemIndividual> itemsNoComprados = itemNoComprados;
                 ItemIndividual item = new ItemIndividual();
 
-                if (itemsNoComprados.Count != 0)
+                if (itemNoComprados.Count != 0)
                 {
-                    random = rnd.Next(0, itemsNoComprados.Count);
-                    item = itemsNoComprados[random];
+                    random = rnd.Next(0, itemNoComprados.Count);
+                    item = itemNoComprados[random];
                     msg = "你得到新物品了!";
                     manager.actualizarItemCompra(item.Nombre, true);
                     // Moving the item from the unbought list to the bought list keeps the store
@@ -252,7 +251,7 @@ public class ControlJuego : MonoBehaviour {
     public void ConstruirBtnCategoria(string categoria, int indice)
     {
         Transform transform = (GameObject.Find("PanelPartes")).GetComponent<Transform>();
-        GameObject btn = Instantiate(PrefabBtnElemento, transform) as GameObject;
+        GameObject btn = Instantiate(PrefabBtnElemento, transform);
         btn.name = "Btn" + categoria;
 
         Image image = (btn.transform.Find("Image")).GetComponent<Image>();
@@ -346,16 +345,14 @@ public class ControlJuego : MonoBehaviour {
 
         for (int i = limite; i < (limite + 25); i++)
         {
-            int contAux = i;
-
             if (itemNoComprados.Count > i)
             {
                 eliminarPestaña = false;
                 ItemIndividual obj = itemNoComprados[i];
 
-                StoreControl.Instance.itemsPaneles[(contAux - limite)].SetActive(true);
+                StoreControl.Instance.itemsPaneles[(i - limite)].SetActive(true);
 
-                GameObject panelItem = (transform.transform.Find("panelItem" + (contAux - limite))).gameObject;
+                GameObject panelItem = (transform.transform.Find("panelItem" + (i - limite))).gameObject;
                 (panelItem.transform.Find("btnComprar")).GetComponent<Text>().text = obj.Precio + "";
                 Button btnComprar = panelItem.GetComponent<Button>();
 
@@ -487,7 +484,7 @@ public class ControlJuego : MonoBehaviour {
     public void ponerElementoTienda(Paquete obj, int indice)
     {
         Transform transform = (StoreControl.Instance.pack.transform.Find("PanelPacks")).transform;
-        GameObject panel = Instantiate(pacCompra, transform) as GameObject;
+        GameObject panel = Instantiate(pacCompra, transform);
         panel.name = "panelPack_" + obj.IdCompraGooglePlay;
 
         Image btnItem = (panel.transform.Find("btnItem")).GetComponent<Image>();
@@ -644,7 +641,7 @@ public class ControlJuego : MonoBehaviour {
         {
             if (i == -1)
             {
-                GameObject panel = (Instantiate(prefabElementoPanel, transform)) as GameObject;
+                GameObject panel = Instantiate(prefabElementoPanel, transform);
 
                 // These categories always need a sprite, so they get no empty "none" button. For
                 // the others, the button is named "categoria_none", which CambiarItem checks for.
@@ -683,7 +680,7 @@ public class ControlJuego : MonoBehaviour {
     private void ponerElementoTema(string categoria, int i, bool compra)
     {
         Transform transform = GameObject.Find("PANEL" + categoria).GetComponent<Transform>();
-        GameObject panel = (Instantiate(prefabElementoPanel, transform)) as GameObject;
+        GameObject panel = Instantiate(prefabElementoPanel, transform);
         string aux = compra ? "Compra" : "";
         // The panel is "panel"+button name, and the button name is categoria[+Compra]_i.
         // CambiarItem, CrearDragables, saving and devolverPaquete all rebuild or parse these
@@ -778,7 +775,7 @@ public class ControlJuego : MonoBehaviour {
                 string tipo = drag.TipoLetra;
                 string texto = drag.Texto;
 
-                GameObject uidragable = Instantiate(TextoDrag, new Vector3(drag.X, drag.Y), DragablePrefab.transform.rotation) as GameObject;
+                GameObject uidragable = Instantiate(TextoDrag, new Vector3(drag.X, drag.Y), DragablePrefab.transform.rotation);
                 uidragable.transform.SetParent(GameObject.Find("ObjetosDrag").transform);
 
                 uidragable.GetComponentInChildren<Text>().text = texto;
@@ -803,7 +800,7 @@ public class ControlJuego : MonoBehaviour {
                 // The sprite is set on the prefab before it is instantiated, so the copy starts
                 // with it.
                 DragablePrefab.GetComponent<SpriteRenderer>().sprite = obtenerSprite(categoria + aux, indice);
-                GameObject uidragable = Instantiate(DragablePrefab, new Vector3(obj.X, obj.Y), DragablePrefab.transform.rotation) as GameObject;
+                GameObject uidragable = Instantiate(DragablePrefab, new Vector3(obj.X, obj.Y), DragablePrefab.transform.rotation);
                 uidragable.transform.SetParent(GameObject.Find("ObjetosDrag").transform);
 
                 float localx = uidragable.transform.localPosition.x;
@@ -1193,7 +1190,7 @@ public class ControlJuego : MonoBehaviour {
             foreach (string obj in nombre)
             {
                 GameObject panel =
-                    (Instantiate(prefabPersonajePanel, transform)) as GameObject;
+                    Instantiate(prefabPersonajePanel, transform);
                 panel.name = obj + "Panel";
                 Button btnCargar = (panel.transform.Find("btnCargar")).GetComponent<Button>();
                 Button btnBorrar = (panel.transform.Find("btnBorrar")).GetComponent<Button>();
@@ -1481,7 +1478,7 @@ public class ControlJuego : MonoBehaviour {
         string prefabDrag = EventSystem.current.currentSelectedGameObject.name;
         if (categoria.Equals("texto"))
         {
-            GameObject UIText = Instantiate(TextoDrag, new Vector3(0, 0), TextoDrag.transform.rotation) as GameObject;
+            GameObject UIText = Instantiate(TextoDrag, new Vector3(0, 0), TextoDrag.transform.rotation);
             UIText.transform.SetParent(GameObject.Find("ObjetosDrag").transform);
             UIText.transform.localScale = new Vector3(1, 1, 1);
             UIText.transform.localPosition = new Vector3(0, 0, -1);
@@ -1490,13 +1487,13 @@ public class ControlJuego : MonoBehaviour {
             // Text stickers are named "textoDrag"+count. colocarObjetoDragrable relies on the
             // "textoDrag" prefix to tell text apart from sprite stickers.
             UIText.name = "textoDrag" + objs.Length;
-            int dropValue = Int32.Parse(GameObject.Find("Dropfont").GetComponent<Dropdown>().value.ToString());
+            int dropValue = GameObject.Find("Dropfont").GetComponent<Dropdown>().value;
             // Dropdown 0 gives "pixel" and 1 gives "arial". Any other value falls back to pixel
             // for 2 and arial otherwise. The font is loaded from Resources/fuentes by that name.
             String font = dropValue == 0 ? "pixel" : dropValue == 1 ? "arial" : dropValue == 2 ? "pixel" : "arial";
             UIText.GetComponentInChildren<Text>().font = Resources.Load<Font>("fuentes/"+font);
 
-            int dropValue2 = Int32.Parse(GameObject.Find("DropSize").GetComponent<Dropdown>().value.ToString());
+            int dropValue2 = GameObject.Find("DropSize").GetComponent<Dropdown>().value;
             // Dropdown 0 gives size 20, 1 gives 30, 2 gives 40, and anything else gives 30.
             int size = dropValue2 == 0 ? 20 : dropValue2 == 1 ? 30 : dropValue2 == 2 ? 40 : 30;
             UIText.GetComponentInChildren<Text>().fontSize = size;
@@ -1505,7 +1502,7 @@ public class ControlJuego : MonoBehaviour {
         else
         {
             string aux = prefabDrag.Contains("Compra") ? "Compra" : "";
-            GameObject UIAnimal = Instantiate(DragablePrefab, new Vector3(0, 0), DragablePrefab.transform.rotation) as GameObject;
+            GameObject UIAnimal = Instantiate(DragablePrefab, new Vector3(0, 0), DragablePrefab.transform.rotation);
             UIAnimal.transform.SetParent(GameObject.Find("ObjetosDrag").transform);
             UIAnimal.transform.localPosition = new Vector3(0, 0, -1);
             // The clicked button's name comes from ponerElementoTema ("extraCompra_2" and so on).

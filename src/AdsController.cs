@@ -135,7 +135,7 @@ public class AdsController : MonoBehaviour
                 {
                     ischest = false;
                     GameObject.Find("ControlJuego").GetComponent<ControlJuego>().activarCofre();
-                    CurrencyController.Instance.RemoveCurrency(-30);
+                    CurrencyController.Instance.RemoveCurrency(-ChestScript.precioCofre);
                 }
                 else
                 {

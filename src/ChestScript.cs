@@ -16,7 +16,7 @@ public class ChestScript : MonoBehaviour
     public static ChestScript Instance { get => instance; set => instance = value; }
 
     //Precio del cofre cuando no es gratis
-    static int precioCofre = 30;
+    public static int precioCofre = 30;
 
     void Awake()
     {
